@@ -10,7 +10,7 @@ public class Scene
 
 	public GameObject Spawner = new GameObject();
 	public GameObject Player = new GameObject();
-	public MonoBehaviour Manager;
+	private MonoBehaviour manager;
 
 	private GameObject game = new GameObject();
 	private string mode;
@@ -20,7 +20,7 @@ public class Scene
 		this.mode = mode;
 		Application.LoadLevel(Name);
 		game.AddComponent<AdmobManager>();
-		Manager = mode == "2" ? game.AddComponent<GameManager2>() : (MonoBehaviour)game.AddComponent<GameManager3>();
+		manager = mode == "2" ? game.AddComponent<GameManager2>() : (MonoBehaviour)game.AddComponent<GameManager3>();
 		// What the scene's inspector sets on the level manager.
 		Set("Spawner", Spawner);
 		Set("Player", Player);
@@ -36,7 +36,7 @@ public class Scene
 
 	public void Set(string field, object value)
 	{
-		Manager.GetType().GetField(field).SetValue(Manager, value);
+		manager.GetType().GetField(field).SetValue(manager, value);
 	}
 
 	public void Start()
