@@ -60,6 +60,8 @@ public class GameManagerTests
 	public void WinSavesTheNextLevelOneSecondLater(string mode)
 	{
 		var scene = new Scene(mode);
+		PlayerPrefs.SetInt("High Score", 5);
+		scene.Set("currentScore", 3);
 		scene.Start();
 		scene.Hunt();
 
@@ -71,9 +73,11 @@ public class GameManagerTests
 		Assert.Equal(1, PlayerPrefs.GetInt(scene.LevelKey, 1));
 
 		Assert.InRange(PlayOut(scene), 1, 2);
+		// Unity loads the scene at the frame's end, after the frame's other physics steps.
+		scene.FixedUpdate();
 		Assert.Equal("winlevel", Application.loadedLevelName);
 		Assert.Equal(2, PlayerPrefs.GetInt(scene.LevelKey, 1));
-		Assert.Equal(0, PlayerPrefs.GetInt("High Score", -1));
+		Assert.Equal(8, PlayerPrefs.GetInt("High Score", -1));
 		Assert.Equal("[interstitial ad]" + Environment.NewLine, screen.ToString());
 	}
 
@@ -88,6 +92,7 @@ public class GameManagerTests
 		scene.Hunt();
 
 		Assert.InRange(PlayOut(scene), 61 * Scene.StepsPerSecond - 1, 61 * Scene.StepsPerSecond + 1);
+		scene.FixedUpdate();
 		Assert.Equal("gameover", Application.loadedLevelName);
 		Assert.Equal(4, PlayerPrefs.GetInt(scene.LevelKey, 1));
 		Assert.Equal("[interstitial ad]" + Environment.NewLine, screen.ToString());

@@ -144,7 +144,7 @@ public class GameManager2 : MonoBehaviour {
 		levelComplate = levelComplate + 1;
 		PlayerPrefs.SetInt("rbtlvlcomplate2", levelComplate);
 		
-		highScore = highScore + PlayerPrefs.GetInt("High Score", highScore);
+		highScore = currentScore + PlayerPrefs.GetInt("High Score", highScore);
 		PlayerPrefs.SetInt("High Score", highScore);
 		AdMob.ShowInterstitialAd();
 		Application.LoadLevel(winlevel);
@@ -200,12 +200,14 @@ public class GameManager2 : MonoBehaviour {
 			waitTime -= Time.deltaTime;
 			if (isStarFailLevel && waitTime <= 0)
 			{
+				isStarFailLevel = false;
 				FailedLevel();
 			}
 			
 
 			if (isStartWinLevel && waitTime <= 0)
 			{
+				isStartWinLevel = false;
 				CompleteLevel();
 			}
 			

@@ -142,7 +142,7 @@ public class GameManager3 : MonoBehaviour {
 		levelComplate = levelComplate + 1;
 		PlayerPrefs.SetInt("rbtlvlcomplate3", levelComplate);
 		
-		highScore = highScore + PlayerPrefs.GetInt("High Score", highScore);
+		highScore = currentScore + PlayerPrefs.GetInt("High Score", highScore);
 		PlayerPrefs.SetInt("High Score", highScore);
 		AdMob.ShowInterstitialAd();
 		Application.LoadLevel(winlevel);
@@ -198,12 +198,14 @@ public class GameManager3 : MonoBehaviour {
 			waitTime -= Time.deltaTime;
 			if (isStarFailLevel && waitTime <= 0)
 			{
+				isStarFailLevel = false;
 				FailedLevel();
 			}
 			
 
 			if (isStartWinLevel && waitTime <= 0)
 			{
+				isStartWinLevel = false;
 				CompleteLevel();
 			}
 			
