@@ -96,7 +96,7 @@ public class GameManager2 : MonoBehaviour {
 	private LevelProperty2 currentLevelProperty;
 	private bool levelComplate;
 	private bool isStartWinLevel;
-	private bool isStarFailLevel;
+	private bool isStartFailLevel;
 	
 	public GUISkin skin;
 	
@@ -133,7 +133,7 @@ public class GameManager2 : MonoBehaviour {
 		HuntedCount2 = 0;
 
 		isStartWinLevel = false;
-		isStarFailLevel = false;
+		isStartFailLevel = false;
 		
 	}
 
@@ -183,7 +183,7 @@ public class GameManager2 : MonoBehaviour {
 			if (currentLevelProperty != null && time <= 0)
 			{
 				levelComplate = true;
-				isStarFailLevel = true;
+				isStartFailLevel = true;
 			}
 
 			else if (currentLevelProperty != null && currentLevelProperty.TargetHuntingCount2 <= HuntedCount2)
@@ -198,9 +198,9 @@ public class GameManager2 : MonoBehaviour {
 		if (levelComplate)
 		{
 			waitTime -= Time.deltaTime;
-			if (isStarFailLevel && waitTime <= 0)
+			if (isStartFailLevel && waitTime <= 0)
 			{
-				isStarFailLevel = false;
+				isStartFailLevel = false;
 				FailedLevel();
 			}
 			

@@ -94,7 +94,7 @@ public class GameManager3 : MonoBehaviour {
 	private LevelProperty3 currentLevelProperty;
 	private bool levelComplate;
 	private bool isStartWinLevel;
-	private bool isStarFailLevel;
+	private bool isStartFailLevel;
 
 	public GUISkin skin;
 
@@ -131,7 +131,7 @@ public class GameManager3 : MonoBehaviour {
 		HuntedCount3 = 0;
 
 		isStartWinLevel = false;
-		isStarFailLevel = false;
+		isStartFailLevel = false;
 		
 	}
 
@@ -181,7 +181,7 @@ public class GameManager3 : MonoBehaviour {
 			if (currentLevelProperty != null && time <= 0)
 			{
 				levelComplate = true;
-				isStarFailLevel = true;
+				isStartFailLevel = true;
 			}
 
 			else if (currentLevelProperty != null && currentLevelProperty.TargetHuntingCount3 <= HuntedCount3)
@@ -196,9 +196,9 @@ public class GameManager3 : MonoBehaviour {
 		if (levelComplate)
 		{
 			waitTime -= Time.deltaTime;
-			if (isStarFailLevel && waitTime <= 0)
+			if (isStartFailLevel && waitTime <= 0)
 			{
-				isStarFailLevel = false;
+				isStartFailLevel = false;
 				FailedLevel();
 			}
 			
