@@ -140,9 +140,9 @@ public class GameManager2 : MonoBehaviour {
 	public void CompleteLevel()
 	{
 
-		int levelComplate = GetCurrentLevelFromPrefs();
-		levelComplate = levelComplate + 1;
-		PlayerPrefs.SetInt("rbtlvlcomplate2", levelComplate);
+		int level = GetCurrentLevelFromPrefs();
+		level = level + 1;
+		PlayerPrefs.SetInt("rbtlvlcomplate2", level);
 		
 		highScore = currentScore + PlayerPrefs.GetInt("High Score", highScore);
 		PlayerPrefs.SetInt("High Score", highScore);

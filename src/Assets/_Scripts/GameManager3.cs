@@ -138,9 +138,9 @@ public class GameManager3 : MonoBehaviour {
 	public void CompleteLevel()
 	{
 
-		int levelComplate = GetCurrentLevelFromPrefs();
-		levelComplate = levelComplate + 1;
-		PlayerPrefs.SetInt("rbtlvlcomplate3", levelComplate);
+		int level = GetCurrentLevelFromPrefs();
+		level = level + 1;
+		PlayerPrefs.SetInt("rbtlvlcomplate3", level);
 		
 		highScore = currentScore + PlayerPrefs.GetInt("High Score", highScore);
 		PlayerPrefs.SetInt("High Score", highScore);
