@@ -20,7 +20,7 @@ public class Scene
 		this.mode = mode;
 		Application.LoadLevel(Name);
 		game.AddComponent<AdmobManager>();
-		manager = mode == "2" ? game.AddComponent<GameManager2>() : (MonoBehaviour)game.AddComponent<GameManager3>();
+		manager = mode == "2" ? game.AddComponent<GameManager2>() : game.AddComponent<GameManager3>();
 		// What the scene's inspector sets on the level manager.
 		Set("Spawner", Spawner);
 		Set("Player", Player);

@@ -1,4 +1,4 @@
-// The jobs of ../shared/JOBS.md for both level managers, driven as the engine drives them, through the example's Scene.
+// What the level managers do, for both of them, driven as the engine drives them, through the example's Scene.
 using System;
 using System.IO;
 using UnityEngine;
